@@ -79,7 +79,7 @@ public static class Host
     {
         GameObject g = new GameObject(name) { tag = tag };
         g.transform.parent = parent?.transform;
-        g.transform.position = new Vector3(x, y, z);
+        g.transform.position = parent == null ? new Vector3(x, y, z) : parent.transform.position + new Vector3(x, y, z);
         return g;
     }
 
@@ -90,9 +90,9 @@ public static class Host
         return g.AddComponent<T>();
     }
 
-    static GameObject Cube(string name, string tag, Material material, GameObject parent = null, float x = 0)
+    static GameObject Cube(string name, string tag, Material material, GameObject parent = null, float x = 0, float y = 0)
     {
-        GameObject g = Make(name, tag, parent, x, parent == null ? 0 : -0.5f);
+        GameObject g = Make(name, tag, parent, x, y);
         g.AddComponent<Rigidbody>().isKinematic = true;
         g.AddComponent<Collider>();
         g.AddComponent<MeshRenderer>().sharedMaterial = material;
@@ -112,7 +112,7 @@ public static class Host
         GameObject o = Make("Przeszkoda" + (index + 1));
         string[] tags = { "CzerwonaKostkaTag", "NiebieskaKostkaTag", "CzarnaKostkaTag" };
         for (int i = 0; i < 10; i++)
-            Cube("Kostka", tags[i % 3], i % 3 == 1 ? null : materials[i % 3 == 0 ? "Czerwony" : "Czarny"], o, i + 0.5f);
+            Cube("Kostka", tags[i % 3], i % 3 == 1 ? null : materials[i % 3 == 0 ? "Czerwony" : "Czarny"], o, i + 0.5f, -0.5f);
         if (index > 0)
             Make("Kolec", parent: o, x: index * 3 % 10 + 0.5f, y: 0.5f).AddComponent<Collider>().isTrigger = true;
         return o.MakePrefab();
@@ -201,7 +201,7 @@ public static class Host
         GameObject camera = Make("Main Camera", "MainCamera", x: 0.5f, y: 2, z: -10);
         camera.AddComponent<Camera>();
         camera.AddComponent<RuchKamery>().Postac = ball;
-        Make("VHS", parent: camera, x: 0.5f, y: 2, z: -10).activeSelf = false;
+        Make("VHS", parent: camera).activeSelf = false;
         Make("NyanCat", "NyanCat");
         run.TekstKońcaGry = Make("TekstKoncaGry").AddComponent<Text>();
         run.TekstBierzącyWynik = Make("Wynik").AddComponent<Text>();

@@ -27,22 +27,19 @@ namespace UnityEngine
             Physics.touching.Clear();
         }
 
-        static List<MonoBehaviour> Behaviours() =>
-            GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
-
         static void Send(string message)
         {
-            foreach (MonoBehaviour b in Behaviours())
+            foreach (MonoBehaviour b in GameObject.Active<MonoBehaviour>())
                 if (b.started && b.gameObject.activeInHierarchy)
                     b.Send(message, null);
         }
 
         public static void Step()
         {
-            foreach (MonoBehaviour b in Behaviours())
+            foreach (MonoBehaviour b in GameObject.Active<MonoBehaviour>())
                 if (!b.awake && b.gameObject.activeInHierarchy)
                     b.Wake();
-            foreach (MonoBehaviour b in Behaviours())
+            foreach (MonoBehaviour b in GameObject.Active<MonoBehaviour>())
                 if (!b.started && b.gameObject.activeInHierarchy)
                 {
                     b.started = true;

@@ -60,12 +60,10 @@ namespace UnityEngine
     {
         internal static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
-        static List<Collider> Colliders() => GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider>()).ToList();
-
         internal static void Step()
         {
-            List<Collider> colliders = Colliders();
-            List<Rigidbody> bodies = GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Rigidbody>()).Where(b => !b.isKinematic).ToList();
+            List<Collider> colliders = GameObject.Active<Collider>();
+            List<Rigidbody> bodies = GameObject.Active<Rigidbody>().Where(b => !b.isKinematic).ToList();
             foreach (Rigidbody b in bodies)
             {
                 b.velocity.y -= 9.81f * Time.deltaTime;
@@ -117,7 +115,7 @@ namespace UnityEngine
         }
 
         /// <summary>Colliders whose box comes within radius of position.</summary>
-        public static Collider[] OverlapSphere(Vector3 position, float radius) => Colliders().Where(c =>
+        public static Collider[] OverlapSphere(Vector3 position, float radius) => GameObject.Active<Collider>().Where(c =>
         {
             Vector3 apart = c.transform.position - position, half = c.half, outside = new Vector3();
             for (int i = 0; i < 3; i++)
@@ -130,7 +128,7 @@ namespace UnityEngine
         {
             hitInfo = new RaycastHit();
             bool found = false;
-            foreach (Collider c in Colliders().Where(c => (layerMask >> c.gameObject.layer & 1) == 1))
+            foreach (Collider c in GameObject.Active<Collider>().Where(c => (layerMask >> c.gameObject.layer & 1) == 1))
             {
                 Vector3 centre = c.transform.position, half = c.half;
                 float near = float.NegativeInfinity, far = float.PositiveInfinity;
