@@ -7,11 +7,11 @@ public class NieNiszcz : MonoBehaviour
     void Start()
     {
         GameObject[] Ustawienia =GameObject.FindGameObjectsWithTag("UstawieniaGracza");
-	// With two tagged settings objects, one is removed so only a single copy is carried across
-	// scene loads.
+	// With two tagged settings objects, this fresh one is removed, so only the copy carried across
+	// scene loads, with the player's choices, stays.
 	if (Ustawienia.Length == 2)
 	{
-		Object.Destroy(Ustawienia[1]);
+		Object.Destroy(gameObject);
 	}
         DontDestroyOnLoad(transform.gameObject); 
     }

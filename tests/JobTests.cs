@@ -139,6 +139,13 @@ public class JobTests
         Assert.Single(GameObject.FindGameObjectsWithTag("UstawieniaGracza"));
         Assert.Equal("Nyan Cat", Settings.muzyka.name);
         Assert.Equal("Czerwony", Find("Podglad").GetComponent<MeshRenderer>().sharedMaterial.name);
+        // Unity finds tagged objects in no set order: the kept copy stays when the fresh one comes first.
+        GameObject kept = Settings.gameObject;
+        Do("click Graj", "hold space 1");
+        GameObject.all.Remove(kept);
+        GameObject.all.Add(kept);
+        Do("step 1");
+        Assert.Same(kept, Assert.Single(GameObject.FindGameObjectsWithTag("UstawieniaGracza")));
     }
 
     [Fact]
