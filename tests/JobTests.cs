@@ -328,9 +328,10 @@ public class JobTests
     {
         Host.Start("testscene", new List<AudioClip>());
         Transform crosshair = Find("Celownik").transform;
-        Do("mouse 400 500", "step 1");
+        Do("mouse 400 500", "hold fire1 1");
         Assert.Equal("(0.00, 0.00, 0.00)", crosshair.position.ToString());
-        Do("mouse 400 100", "hold fire1 1");
+        Assert.Null(Find("Bomba(Clone)"));
+        Do("step 1", "mouse 400 100", "hold fire1 1");
         Assert.Equal("(0.00, 0.00, 2.99)", crosshair.position.ToString());
         Assert.Equal(crosshair.position.ToString(), Find("Bomba(Clone)").transform.position.ToString());
     }
