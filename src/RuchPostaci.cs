@@ -226,9 +226,10 @@ public class RuchPostaci : MonoBehaviour {
                 timer = 0; //przycisk wciśnięty rozpoczyna odliczanie od 0
             }
         }
-        // Physics keeps the vertical speed, while the horizontal speed is forced every step.
+        // Physics keeps the vertical speed, while the horizontal speed is forced every step to the
+        // movement vector's, which turns to −1 at death.
         Vector3 vel = rbPostaci.velocity;//przypisanie chwilowej prędkości w pionie do zmiennej skoku
-        vel.x = PrędkośćPostaciX;//przypisanie chwilowej prędkości w poziomie 
+        vel.x = WektorRuchuPostaci.x;//przypisanie chwilowej prędkości w poziomie 
         rbPostaci.velocity = vel;//przypisanie prędkości poziomej i pionowej do rigid body postaci
         PrędkośćPostaciY = rbPostaci.velocity.y;//przyisanie chwilowej prędkości pionowej w celu monitorowania wartosci
         if (rbPostaci.velocity.y != 0)

@@ -281,6 +281,9 @@ public class JobTests
         Assert.NotNull(Find("Wybuch(Clone)"));
         Assert.All(GameObject.FindGameObjectsWithTag("NiebieskaKostkaTag"), k => Assert.False(k.GetComponent<Rigidbody>().isKinematic));
         Assert.All(GameObject.FindGameObjectsWithTag("CzarnaKostkaTag"), k => Assert.True(k.GetComponent<Rigidbody>().isKinematic));
+        float x = ball.transform.position.x;
+        Do("step 1");
+        Assert.True(ball.transform.position.x < x);
         for (int i = 0; i < 6 && ball; i++)
             Do("step 1");
         Assert.True(ball == null);
