@@ -361,7 +361,7 @@ public class RuchPostaci : MonoBehaviour {
                 // 20 ahead at y 0.
                 if (transform.position.x >= DlugoscIntra - 20)
                 {
-                    int i = Random.Range(0, 14);
+                    int i = Random.Range(0, 15);
                     Vector3 Przeszkoda = transform.position;
                     Przeszkoda.x += 20;
                     Przeszkoda.y = 0;
