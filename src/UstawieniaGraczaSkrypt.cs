@@ -24,7 +24,7 @@ public class UstawieniaGraczaSkrypt : MonoBehaviour
 			Application.Quit ();
 			#endif
 		}
-		if (Input.GetKey ("r"))
+		if (Input.GetKeyDown ("r"))
 		{
 			if (GameObject.FindGameObjectWithTag ("Postac")) {
 				GameObject SO = GameObject.FindGameObjectWithTag ("SO");

@@ -18,7 +18,9 @@ namespace UnityEngine
 
         public static bool GetKey(KeyCode key) => GetKey(key.ToString().Replace("Arrow", "").ToLower());
 
-        public static bool GetButtonDown(string buttonName) => GetKey(buttonName.ToLower()) && !before.Contains(buttonName.ToLower());
+        public static bool GetKeyDown(string name) => GetKey(name) && !before.Contains(name);
+
+        public static bool GetButtonDown(string buttonName) => GetKeyDown(buttonName.ToLower());
     }
 
     public static class Time
