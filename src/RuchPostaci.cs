@@ -138,7 +138,7 @@ public class RuchPostaci : MonoBehaviour {
         // silently.
         source.volume = 0.001f;
         source.Play();
-        cubes = new GameObject[128];
+        cubes = new GameObject[spectrum.Length];
 
 
         createDisplayObjects();//here it creates the cubes of the spectrum display
@@ -170,7 +170,7 @@ public class RuchPostaci : MonoBehaviour {
     void createDisplayObjects()
     {
         //Here 128 CUbes is created
-        for (int i = 0; i < 128; i++)
+        for (int i = 0; i < cubes.Length; i++)
         {
             GameObject go = GameObject.CreatePrimitive(PrimitiveType.Cube);//create a cube
             go.transform.position = new Vector3(i, 100, 0);//possition it in X,Y and Z doorinates
@@ -281,7 +281,6 @@ public class RuchPostaci : MonoBehaviour {
 
         GameObject Postac = GameObject.FindGameObjectWithTag("Postac");
 
-        int f = 0;
         // Bars refresh at most once per SpectrumRefreshTime of scaled time.
         if (Time.time - lastUpdate > SpectrumRefreshTime)
         {
@@ -290,7 +289,7 @@ public class RuchPostaci : MonoBehaviour {
             float Odległość = 10;
 
             // Only bins 10 to 67 are drawn, and the other cubes stay at y 100.
-            for (int i = (int)Odległość; i < cubes.Length - (60); i++)
+            for (int i = (int)Odległość; i < cubes.Length - 60; i++)
             {
                 float scalevalue = 0;
 
@@ -308,13 +307,11 @@ public class RuchPostaci : MonoBehaviour {
                 cubes[i].transform.localScale = new Vector3(1, scalevalue, 0.001f);
                 // Red grows as height rises: 15 gives (1, 0.5, 0), 30 gives (2, 0, 0).
                 cubes[i].GetComponent<Renderer>().material.color = new Color(scalevalue / 30 * 2, 1 - scalevalue / 30, 0);
-                f = 0;
 
                 // The bars sit at z 9.9 with the same lead RuchKamery adds; bin 10, ball x 100,
                 // PrędkośćGry 1, PrędkośćPostaciX 10 give x 75.
                 cubes[i].transform.position = new Vector3(i + transform.position.x - 20 - Odległość - Postac.GetComponent<RuchPostaci>().PrędkośćGry * (Postac.GetComponent<RuchPostaci>().PrędkośćPostaciX/2), 0, 9.9f);
             }
-            f++;
             lastUpdate = Time.time;
         }
 
