@@ -30,7 +30,7 @@ public class StarterPoziomu : MonoBehaviour
 		// A nonzero time is left by the restart key, so the song resumes about where it was
 		// instead of from the start.
 		if (UstawieniaGraczaSkrypt.time != 0) {
-			audio.time = (UstawieniaGraczaSkrypt.time)+0.1f;
+			audio.time = UstawieniaGraczaSkrypt.time+0.1f;
 		}
 
 		//FindTags

@@ -11,8 +11,7 @@ public class WcisnietyGuzikaSkrypt : MonoBehaviour
 
 	public void OnEnable()
 	{
-		GameObject UstawieniaGraczaObiekt = UGO;
-		UstawieniaGraczaSkrypt UstawieniaGraczaSkrypt = UstawieniaGraczaObiekt.GetComponent<UstawieniaGraczaSkrypt> ();
+		UstawieniaGraczaSkrypt UstawieniaGraczaSkrypt = UGO.GetComponent<UstawieniaGraczaSkrypt> ();
 		UstawieniaGraczaSkrypt.SkinPostaci = GetComponent<MeshRenderer> ().sharedMaterial;
 		Postać.GetComponent<ChangeTexture> ().black = GetComponent<MeshRenderer> ().sharedMaterial;
 		// Disabling lets the same button fire OnEnable again when re-enabled.
