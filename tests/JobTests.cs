@@ -1,4 +1,4 @@
-// One test a job of shared/DESIGN.md, each from a fresh engine through the host's scenes and commands.
+// One test a job of the game, each from a fresh engine through the host's scenes and commands.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
